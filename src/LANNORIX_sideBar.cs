@@ -136,7 +136,7 @@ public class LANNORIX_sideBar : MonoBehaviour {
 				
 				if(GUI.Button(new Rect(nOne+540, nTwo+10,148,44),oceanFloor)) {
 					moving = true;
-					GetComponent<TwoPointTravel>().moveDown();
+					StartCoroutine(GetComponent<TwoPointTravel>().moveDown());
 					// goingStart is set only after moveDown has been called, and only on the way
 					// down.
 					GetComponent<TwoPointTravel>().goingStart = true;
@@ -144,7 +144,7 @@ public class LANNORIX_sideBar : MonoBehaviour {
 			
 				if(GUI.Button(new Rect(nOne+630, nTwo+10,148,44),surface)) {
 					moving = true;
-					GetComponent<TwoPointTravel>().moveUp();
+					StartCoroutine(GetComponent<TwoPointTravel>().moveUp());
 				}
 			
 		} else {
@@ -168,13 +168,13 @@ public class LANNORIX_sideBar : MonoBehaviour {
 			
 				if(GUI.Button(new Rect(nOne+540, nTwo+10,148,44),oceanFloor)) {
 					moving = true;
-					GetComponent<TwoPointTravel>().moveDown();
+					StartCoroutine(GetComponent<TwoPointTravel>().moveDown());
 					GetComponent<TwoPointTravel>().goingStart = true;
 				}
 			
 				if(GUI.Button(new Rect(nOne+630, nTwo+10,148,44),surface)) {
 					moving = true;
-					GetComponent<TwoPointTravel>().moveUp();
+					StartCoroutine(GetComponent<TwoPointTravel>().moveUp());
 				}
 			
 			
