@@ -4,7 +4,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -41,6 +40,7 @@ public static class Example
 		orbitZoom.enabled = mode == "Orbit";
 		var touchCamera = camera.AddComponent<TouchSystemCamera>();
 		touchCamera.target = focusAbove.transform;
+		touchCamera.distance = 40;
 		touchCamera.enabled = mode == "MagicWall";
 
 		dynamic travel = scene == "plain" ? (Component)camera.AddComponent<TwoPointTravel_plain>() : camera.AddComponent<TwoPointTravel>();

@@ -26,31 +26,35 @@ public class OrbitZoom : MonoBehaviour {
 		y = angles.x;
 	}
 	
+	/// <summary>
+	/// One orbit step in the way of LANNORIX_sideBar.move, shared with TouchSystemCamera: turns by
+	/// the amounts, zooms by a fraction of the distance kept within 1 to 75, and puts the camera on
+	/// the orbit around target.
+	/// </summary>
 	public void LateUpdate() {
 		if (target) {
-			var drag = Input.GetMouseButton(0) ? 1 : 0;
-			distance = orbit(transform, target, ref x, ref y, distance, drag * Input.GetAxis("Mouse X"), drag * Input.GetAxis("Mouse Y"), Input.GetAxis("Mouse ScrollWheel"));
+			float xAmount, yAmount, zoomAmount;
+			amounts(out xAmount, out yAmount, out zoomAmount);
+			
+			x += xAmount * xSpeed * 0.02f;
+			y -= yAmount * ySpeed * 0.02f;
+			
+			distance += zoomAmount * Time.deltaTime * -1 * zoomRate * Mathf.Abs(distance);
+			if(distance > 75) distance = 75;
+			if(distance < 1) distance = 1;
+			
+			y = LANNORIX_sideBar.ClampAngle(y, yMinLimit, yMaxLimit);
+			
+			var rotation = Quaternion.Euler(y, x, 0);
+			transform.rotation = rotation;
+			transform.position = rotation * new Vector3(0.0f, 0.0f, -distance) + target.position;
 		}
 	}
 	
-	/// <summary>
-	/// One orbit step in the way of LANNORIX_sideBar.move, shared with TouchSystemCamera: turns by
-	/// the amounts, zooms by a fraction of the distance kept within 1 to 75, puts the camera on the
-	/// orbit around target and returns the new distance.
-	/// </summary>
-	public static float orbit(Transform camera, Transform target, ref float x, ref float y, float distance, float xAmount, float yAmount, float zoomAmount) {
-		x += xAmount * xSpeed * 0.02f;
-		y -= yAmount * ySpeed * 0.02f;
-		
-		distance += zoomAmount * Time.deltaTime * -1 * zoomRate * Mathf.Abs(distance);
-		if(distance > 75) distance = 75;
-		if(distance < 1) distance = 1;
-		
-		y = LANNORIX_sideBar.ClampAngle(y, yMinLimit, yMaxLimit);
-		
-		var rotation = Quaternion.Euler(y, x, 0);
-		camera.rotation = rotation;
-		camera.position = rotation * new Vector3(0.0f, 0.0f, -distance) + target.position;
-		return distance;
+	protected virtual void amounts(out float xAmount, out float yAmount, out float zoomAmount) {
+		var drag = Input.GetMouseButton(0) ? 1 : 0;
+		xAmount = drag * Input.GetAxis("Mouse X");
+		yAmount = drag * Input.GetAxis("Mouse Y");
+		zoomAmount = Input.GetAxis("Mouse ScrollWheel");
 	}
 }

@@ -6,36 +6,23 @@ using System;
 /// two fingers pinch to zoom.
 /// </summary>
 [Serializable]
-public class TouchSystemCamera : MonoBehaviour {
+public class TouchSystemCamera : OrbitZoom {
 	
-	public Transform target;
-	public float distance = 40.0f;
-	
-	private float x = 0.0f;
-	private float y = 0.0f;
-	
-	public void Start() {
-		var angles = transform.eulerAngles;
-		x = angles.y;
-		y = angles.x;
-	}
-	
-	public void LateUpdate() {
-		if (target) {
-			float xAmount = 0, yAmount = 0, zoomAmount = 0;
-			// Touch deltas are in pixels; a tenth of them is what the mouse axes give OrbitZoom.
-			if (Input.touchCount == 1) {
-				xAmount = Input.GetTouch(0).deltaPosition.x * 0.1f;
-				yAmount = Input.GetTouch(0).deltaPosition.y * 0.1f;
-			}
-			// Fingers moving apart zoom in.
-			if (Input.touchCount == 2) {
-				Touch one = Input.GetTouch(0), two = Input.GetTouch(1);
-				float now = (one.position - two.position).magnitude;
-				float before = ((one.position - one.deltaPosition) - (two.position - two.deltaPosition)).magnitude;
-				zoomAmount = (now - before) * 0.1f;
-			}
-			distance = OrbitZoom.orbit(transform, target, ref x, ref y, distance, xAmount, yAmount, zoomAmount);
+	protected override void amounts(out float xAmount, out float yAmount, out float zoomAmount) {
+		xAmount = 0;
+		yAmount = 0;
+		zoomAmount = 0;
+		// Touch deltas are in pixels; a tenth of them is what the mouse axes give OrbitZoom.
+		if (Input.touchCount == 1) {
+			xAmount = Input.GetTouch(0).deltaPosition.x * 0.1f;
+			yAmount = Input.GetTouch(0).deltaPosition.y * 0.1f;
+		}
+		// Fingers moving apart zoom in.
+		if (Input.touchCount == 2) {
+			Touch one = Input.GetTouch(0), two = Input.GetTouch(1);
+			float now = (one.position - two.position).magnitude;
+			float before = ((one.position - one.deltaPosition) - (two.position - two.deltaPosition)).magnitude;
+			zoomAmount = (now - before) * 0.1f;
 		}
 	}
 }
