@@ -216,7 +216,7 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { levelAsked = name; }
 	}
 
-	public enum KeyCode { None, Space, Plus, Minus, Alpha1, Alpha2, Alpha3, Alpha4, Alpha9, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow }
+	public enum KeyCode { Space, Plus, Minus, Alpha1, Alpha2, Alpha3, Alpha4, Alpha9, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow }
 
 	public struct Touch
 	{
