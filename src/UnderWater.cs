@@ -44,7 +44,7 @@ public class UnderWater : MonoBehaviour
         if (this.transform.position.y < underwaterLevel)
         {
 			num = TwoPointTravel.dist;
-			// The happen flag limits this emitter switch to the first frame below the level.
+			// The happen flag limits this emitter switch to the first frame of each stay below the level.
 			if(happen == false)
 			{
 	 	 	 effect1.GetComponent<ParticleEmitter>().emit = true;
@@ -85,6 +85,7 @@ public class UnderWater : MonoBehaviour
         }
         else
         {
+            happen = false;
             effect1.GetComponent<ParticleEmitter>().emit = false;
             effect2.GetComponent<ParticleEmitter>().emit = false;
 			 if(effect3 != null)

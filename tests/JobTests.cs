@@ -335,6 +335,10 @@ public class JobTests
 		Assert.True(Find("Top Water").active);
 		Assert.False(Get<DepthOfFieldEffect>("Main Camera").enabled);
 		Assert.True(!Emits("Effect 1") && !Emits("Effect 2") && Emits("Effect 3"));
+
+		// A second dive starts the underwater effects again.
+		Run("key Space", "wait 13");
+		Assert.True(Emits("Effect 1") && Emits("Effect 2") && !Emits("Effect 3"));
 	}
 
 	[Fact]
