@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class TwoPointTravel_plain : MonoBehaviour
@@ -58,7 +57,6 @@ public class TwoPointTravel_plain : MonoBehaviour
 
 	public virtual void Update()
 	{
-		TwoPointTravel_plain travel = this;
 		this.gText.text = this.prefix + this.dist + this.ft;
 		// Depth in feet is world y times -100, kept within 0 to 5000. For example, y = -3.7 gives
 		// 370, and the dive end y = -53 gives 5300, which is shown as 5000. checked throws if the
@@ -78,16 +76,16 @@ public class TwoPointTravel_plain : MonoBehaviour
 		if ((!this.down && Input.GetKeyDown(this.key)))
 		{
 			this.gText.enabled = true;
-			StartCoroutine(travel.moveDown());
+			StartCoroutine(this.moveDown());
 			this.goingStart = true;
-			RuntimeServices.SetProperty(this.part.GetComponent(typeof(ParticleEmitter)), "emit", true);
+			this.part.GetComponent<ParticleEmitter>().emit = true;
 		}
 		else
 		{
 			if ((this.down == true && Input.GetKeyDown(this.key)))
 			{
-				StartCoroutine(travel.moveUp());
-				RuntimeServices.SetProperty(this.part.GetComponent(typeof(ParticleEmitter)), "emit", false);
+				StartCoroutine(this.moveUp());
+				this.part.GetComponent<ParticleEmitter>().emit = false;
 			}
 		}
 		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Alpha9))
@@ -105,18 +103,18 @@ public class TwoPointTravel_plain : MonoBehaviour
 		this.TouchSystemCamera.enabled = false;
 		this.OrbitZoom.enabled = false;
 		Boo.Lang.Hash startArgs = new Boo.Lang.Hash();
-		startArgs.Add("position", new Vector3(31.24f * -1, (3.7f) * -1, 28.25f));
+		startArgs.Add("position", new Vector3(-31.24f, -3.7f, 28.25f));
 		startArgs.Add("time", 3);
 		iTween.moveTo(this.camera1, startArgs);
 		this.camera1.transform.eulerAngles = new Vector3(0, 82.57f, 0);
 		// Bubbles emit only during the last second of the 3 s approach.
 		yield return new WaitForSeconds(2);
-		RuntimeServices.SetProperty(this.bubbles.GetComponent(typeof(ParticleEmitter)), "emit", true);
+		this.bubbles.GetComponent<ParticleEmitter>().emit = true;
 		yield return new WaitForSeconds(1);
 		this.down = true;
-		RuntimeServices.SetProperty(this.bubbles.GetComponent(typeof(ParticleEmitter)), "emit", false);
+		this.bubbles.GetComponent<ParticleEmitter>().emit = false;
 		Boo.Lang.Hash diveArgs = new Boo.Lang.Hash();
-		diveArgs.Add("position", new Vector3(31.5f * -1, -53, 27.8f));
+		diveArgs.Add("position", new Vector3(-31.5f, -53, 27.8f));
 		diveArgs.Add("time", 10);
 		iTween.moveTo(this.camera1, diveArgs);
 		this.OrbitZoom.target = this.focusBelow.transform;
@@ -155,7 +153,7 @@ public class TwoPointTravel_plain : MonoBehaviour
 		// comingStart stays true for the full 10 s rise.
 		this.comingStart = true;
 		Boo.Lang.Hash riseArgs = new Boo.Lang.Hash();
-		riseArgs.Add("position", new Vector3(31.24f * -1, 3.7f, 28.25f));
+		riseArgs.Add("position", new Vector3(-31.24f, 3.7f, 28.25f));
 		riseArgs.Add("time", 10);
 		iTween.moveTo(this.camera1, riseArgs);
 		this.OrbitZoom.target = this.focusAbove.transform;
