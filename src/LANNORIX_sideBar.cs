@@ -92,22 +92,21 @@ public class LANNORIX_sideBar : MonoBehaviour {
 	
 	public void OnGUI() {
 	
-		var useTouch = true;
-		int nOne = 60*2; //right and left
-		int nTwo = 60; //up and down
+		int xOffset = 60*2; //right and left
+		int yOffset = 60; //up and down
 		
 		// With uTouch the controls are drawn through a matrix rotated 90 degrees for the touch
 		// layout; otherwise they are drawn unrotated.
-		if(uTouch == useTouch) {
+		if(uTouch) {
 			
 			GUI.skin = arrowSkin;
 			
 			Quaternion angle = Quaternion.Euler(0,0,90);
 			// The background is drawn with an 80 pixel upward offset that is then dropped for the
 			// zoom buttons.
-			GUI.matrix = Matrix4x4.TRS(new Vector3(1232,-1*80,0), angle, Vector3.one);
+			GUI.matrix = Matrix4x4.TRS(new Vector3(1232,-80,0), angle, Vector3.one);
 			
-			GUI.Box(new Rect(nOne-69,73,852,350), backg);
+			GUI.Box(new Rect(xOffset-69,73,852,350), backg);
 			
 			GUI.matrix = Matrix4x4.TRS(new Vector3(1232,0,0), angle, Vector3.one);
 			
@@ -115,7 +114,7 @@ public class LANNORIX_sideBar : MonoBehaviour {
 				GUI.skin = plusSkin;
 				
 				
-				if(GUI.RepeatButton(new Rect(nOne+148, nTwo+16,32,32), "")) {
+				if(GUI.RepeatButton(new Rect(xOffset+148, yOffset+16,32,32), "")) {
 					zoomAmount = 2;
 					move();
 				}
@@ -123,7 +122,7 @@ public class LANNORIX_sideBar : MonoBehaviour {
 				// ZOOM GROUP
 				GUI.skin = minusSkin;
 			
-				if(GUI.RepeatButton(new Rect(nOne+180, nTwo+16,32,32), "")) {
+				if(GUI.RepeatButton(new Rect(xOffset+180, yOffset+16,32,32), "")) {
 					zoomAmount = -2;
 					move();
 				}
@@ -132,9 +131,9 @@ public class LANNORIX_sideBar : MonoBehaviour {
 			// SURFACE or bottom toggles
 			GUI.skin = arrowSkin;
 			
-				GUI.matrix = Matrix4x4.TRS(new Vector3(1232,-1*282,0), angle, Vector3.one);
+				GUI.matrix = Matrix4x4.TRS(new Vector3(1232,-282,0), angle, Vector3.one);
 				
-				if(GUI.Button(new Rect(nOne+540, nTwo+10,148,44),oceanFloor)) {
+				if(GUI.Button(new Rect(xOffset+540, yOffset+10,148,44),oceanFloor)) {
 					moving = true;
 					StartCoroutine(GetComponent<TwoPointTravel>().moveDown());
 					// goingStart is set only after moveDown has been called, and only on the way
@@ -142,7 +141,7 @@ public class LANNORIX_sideBar : MonoBehaviour {
 					GetComponent<TwoPointTravel>().goingStart = true;
 				}
 			
-				if(GUI.Button(new Rect(nOne+630, nTwo+10,148,44),surface)) {
+				if(GUI.Button(new Rect(xOffset+630, yOffset+10,148,44),surface)) {
 					moving = true;
 					StartCoroutine(GetComponent<TwoPointTravel>().moveUp());
 				}
@@ -153,47 +152,47 @@ public class LANNORIX_sideBar : MonoBehaviour {
 			
 			GUI.skin = arrowSkin;
 			
-			GUI.Box(new Rect(nOne-69,73,852,350), backg);
+			GUI.Box(new Rect(xOffset-69,73,852,350), backg);
 			
-			GUI.Label(new Rect(nOne+20, nTwo+19,100,30), GetComponent<TwoPointTravel>().dist+"ft.");
+			GUI.Label(new Rect(xOffset+20, yOffset+19,100,30), GetComponent<TwoPointTravel>().dist+"ft.");
 			
-			GUI.Label(new Rect(nOne-51, nTwo+16,100,40), dep);
+			GUI.Label(new Rect(xOffset-51, yOffset+16,100,40), dep);
 			
-			GUI.Label(new Rect(nOne+100, nTwo+22,100,30), zoom);
+			GUI.Label(new Rect(xOffset+100, yOffset+22,100,30), zoom);
 		
 			
 			
 			// SURFACE or bottom toggles
 			GUI.skin = arrowSkin;
 			
-				if(GUI.Button(new Rect(nOne+540, nTwo+10,148,44),oceanFloor)) {
+				if(GUI.Button(new Rect(xOffset+540, yOffset+10,148,44),oceanFloor)) {
 					moving = true;
 					StartCoroutine(GetComponent<TwoPointTravel>().moveDown());
 					GetComponent<TwoPointTravel>().goingStart = true;
 				}
 			
-				if(GUI.Button(new Rect(nOne+630, nTwo+10,148,44),surface)) {
+				if(GUI.Button(new Rect(xOffset+630, yOffset+10,148,44),surface)) {
 					moving = true;
 					StartCoroutine(GetComponent<TwoPointTravel>().moveUp());
 				}
 			
 			
 			// The up/down
-			if(GUI.RepeatButton(new Rect(nOne+328,29,64,64), upButton)) {
+			if(GUI.RepeatButton(new Rect(xOffset+328,29,64,64), upButton)) {
 				yAmount = -1;
 				move();
 			}
-			if(GUI.RepeatButton(new Rect(nOne+328,512,64,64), downButton)) {
+			if(GUI.RepeatButton(new Rect(xOffset+328,512,64,64), downButton)) {
 				yAmount = 1;
 				move();
 			}
 			
 			// Left/right
-			if(GUI.RepeatButton(new Rect(nOne+742,270,64,64), rightButton)) {
+			if(GUI.RepeatButton(new Rect(xOffset+742,270,64,64), rightButton)) {
 				xAmount = 1;
 				move();
 			}
-			if(GUI.RepeatButton(new Rect(nOne-91,270,64,64), leftButton)) {
+			if(GUI.RepeatButton(new Rect(xOffset-91,270,64,64), leftButton)) {
 				xAmount = -1;
 				move();
 			}
@@ -201,7 +200,7 @@ public class LANNORIX_sideBar : MonoBehaviour {
 			// ZOOM GROUP, stands for plus
 			GUI.skin = plusSkin;
 			
-			if(GUI.RepeatButton(new Rect(nOne+148, nTwo+16,32,32), "")) {
+			if(GUI.RepeatButton(new Rect(xOffset+148, yOffset+16,32,32), "")) {
 				zoomAmount = 2;
 				move();
 			}
@@ -209,7 +208,7 @@ public class LANNORIX_sideBar : MonoBehaviour {
 			// ZOOM GROUP
 			GUI.skin = minusSkin;
 		
-			if(GUI.RepeatButton(new Rect(nOne+180, nTwo+16,32,32), "")) {
+			if(GUI.RepeatButton(new Rect(xOffset+180, yOffset+16,32,32), "")) {
 				zoomAmount = -2;
 				move();
 			}

@@ -93,37 +93,37 @@ public class LANNORIX_sideBar_plain : MonoBehaviour {
 		// Depth 1 places this GUI behind the CapRemoval button, which draws at depth 0.
 		GUI.depth = 1;
 		
-		int nOne = 60*2; //right and left
-		int nTwo = 60; //up and down
+		int xOffset = 60*2; //right and left
+		int yOffset = 60; //up and down
 
 		GUI.skin = minusSkin;
 		
 		GUI.skin = arrowSkin;
 		
-		GUI.Box(new Rect(nOne-69,73,852,350), backg);
+		GUI.Box(new Rect(xOffset-69,73,852,350), backg);
 		
 			// The zoom label and buttons sit 100 pixels further left than in the full side bar,
 			// since there is no depth readout beside them.
-			GUI.Label(new Rect(nOne,nTwo+22,100,30), zoom);
+			GUI.Label(new Rect(xOffset,yOffset+22,100,30), zoom);
 		
 		
 		
 			// The up/down
-			if(GUI.RepeatButton(new Rect(nOne+328,29,64,64), upButton)) {
+			if(GUI.RepeatButton(new Rect(xOffset+328,29,64,64), upButton)) {
 				yAmount = -1;
 				move();
 			}
-			if(GUI.RepeatButton(new Rect(nOne+328,512,64,64), downButton)) {
+			if(GUI.RepeatButton(new Rect(xOffset+328,512,64,64), downButton)) {
 				yAmount = 1;
 				move();
 			}
 			
 			// Left/right
-			if(GUI.RepeatButton(new Rect(nOne+742,270,64,64), rightButton)) {
+			if(GUI.RepeatButton(new Rect(xOffset+742,270,64,64), rightButton)) {
 				xAmount = 1;
 				move();
 			}
-			if(GUI.RepeatButton(new Rect(nOne-91,270,64,64), leftButton)) {
+			if(GUI.RepeatButton(new Rect(xOffset-91,270,64,64), leftButton)) {
 				xAmount = -1;
 				move();
 			}
@@ -131,7 +131,7 @@ public class LANNORIX_sideBar_plain : MonoBehaviour {
 			// ZOOM GROUP, stands for plus
 			GUI.skin = plusSkin;
 			
-			if(GUI.RepeatButton(new Rect(nOne+48, nTwo+16,32,32), "")) {
+			if(GUI.RepeatButton(new Rect(xOffset+48, yOffset+16,32,32), "")) {
 				zoomAmount = 2;
 				move();
 			}
@@ -139,7 +139,7 @@ public class LANNORIX_sideBar_plain : MonoBehaviour {
 			// ZOOM GROUP
 			GUI.skin = minusSkin;
 		
-			if(GUI.RepeatButton(new Rect(nOne+80, nTwo+16,32,32), "")) {
+			if(GUI.RepeatButton(new Rect(xOffset+80, yOffset+16,32,32), "")) {
 				zoomAmount = -2;
 				move();
 			}
