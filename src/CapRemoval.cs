@@ -43,38 +43,37 @@ public class CapRemoval : MonoBehaviour
 	
 
 	public void OnGUI() {
-		bool condition = true;
 		GUI.depth = 0;
 		GUI.skin = skins;
 
-		int count = 120;
-		int nTwo = 60;
+		int xOffset = 120;
+		int yOffset = 60;
 		
 		// Each press advances one step; the checks run from the last step back to the first so
 		// only the earliest unfinished step fires.
-		if(GUI.Button(new Rect(count+630, nTwo+10,148,44),next)) {
+		if(GUI.Button(new Rect(xOffset+630, yOffset+10,148,44),next)) {
 			if(lower && lower2 && lower3)
 				part2.GetComponent<ParticleEmitter>().emit = false;
-			else if(lower == condition && lower2 == condition && lower3 != condition) {
+			else if(lower && lower2 && !lower3) {
 				lower3 = true;
 				// Reducing the second emitter to 50 shows the flow dropping once the third part is
 				// in place.
 				StartCoroutine(lowerGameObject(newStuff3, 18));
 				part2.GetComponent<ParticleEmitter>().maxEmission = 50;
 				part2.GetComponent<ParticleEmitter>().minEmission = 50;
-			} else if (lower == condition) {
+			} else if (lower) {
 				lower2 = true;
-				StartCoroutine(lowerGameObject(newStuff2, 8.5f*-1));
-			} else if(raise == condition && lower != condition) {
+				StartCoroutine(lowerGameObject(newStuff2, -8.5f));
+			} else if(raise && !lower) {
 				StartCoroutine(lowerGameObject(cap, 15));
 				lower = true;
-				StartCoroutine(lowerGameObject(newStuff, 8.5f*-1));
+				StartCoroutine(lowerGameObject(newStuff, -8.5f));
 			
-			} else if (raise != condition && oil != condition) {
+			} else if (!raise && !oil) {
 				StartCoroutine(lowerGameObject(this, 15));
 				raise = true;
 			}
-			else if (oil == condition) {
+			else if (oil) {
 			
 				oil = false;
 				
@@ -86,13 +85,12 @@ public class CapRemoval : MonoBehaviour
 		
 	public void Update() {
 	
-		var condition = true;
 		if ( Input.GetKeyDown( KeyCode.Alpha1 ) ) {
 			part.GetComponent<ParticleEmitter>().emit = false;
 		}
 
 		if ( Input.GetKeyDown( KeyCode.Alpha2 ) ) {
-			if(raise == condition) {
+			if(raise) {
 				StartCoroutine(lowerGameObject(cap, 15));
 			}
 			// The first lift by key requires the camera to be at the seafloor.
@@ -103,23 +101,23 @@ public class CapRemoval : MonoBehaviour
 		}
 	
 		if ( Input.GetKeyDown( KeyCode.Alpha3 )) {
-			if(raise == condition && lower && lower2 && lower3) {
+			if(raise && lower && lower2 && lower3) {
 			}
-			else if(raise == condition && lower == condition && lower2 == condition && lower3 != condition) {
+			else if(raise && lower && lower2 && !lower3) {
 				lower3 = true;
 				StartCoroutine(lowerGameObject(newStuff3, 18));
 				part2.GetComponent<ParticleEmitter>().maxEmission = 50;
 				part2.GetComponent<ParticleEmitter>().minEmission = 50;
-			} else if (raise == condition && lower == condition) {
+			} else if (raise && lower) {
 				lower2 = true;
-				StartCoroutine(lowerGameObject(newStuff2, 8.5f*-1));
+				StartCoroutine(lowerGameObject(newStuff2, -8.5f));
 			}
-			else if(raise == condition) {
+			else if(raise) {
 				lower = true;
-				StartCoroutine(lowerGameObject(newStuff, 8.5f*-1));
+				StartCoroutine(lowerGameObject(newStuff, -8.5f));
 			}
 		}
-		if ( Input.GetKeyDown( KeyCode.Alpha4 ) && raise == condition && lower3 == condition) {	
+		if ( Input.GetKeyDown( KeyCode.Alpha4 ) && raise && lower3) {	
 			part2.GetComponent<ParticleEmitter>().emit = false;
 		} 
 	}
@@ -127,13 +125,13 @@ public class CapRemoval : MonoBehaviour
 	
 	/// <summary>
 	/// Moves gObj by dist on y straight away, then eases it back from its start to that target over
-	/// 1/movSpeed seconds, 3 at the default.
+	/// movSpeed seconds, 3 at the default.
 	/// </summary>
-	public IEnumerator lowerGameObject(object gObj, object dist) {
+	public IEnumerator lowerGameObject(object gObj, float dist) {
 		// gObj must be a GameObject or a Component; anything else fails the cast.
 		Transform objTransform = (gObj is GameObject) ? ((GameObject)gObj).transform : ((Component)gObj).transform;
 		Vector3 initialPos = objTransform.position;
-		float final = initialPos.y + Convert.ToSingle(dist);
+		float final = initialPos.y + dist;
 
 		Vector3 movedPos = objTransform.position;
 		movedPos.y = final;
