@@ -137,21 +137,21 @@ public class CapRemoval : MonoBehaviour
 		movedPos.y = final;
 		objTransform.position = movedPos;
 					
-		var origPos = objTransform.position;
+		var targetPos = objTransform.position;
 		
-		var baseStart = 1f/movSpeed;
-		var start = 0.0f;
+		var rate = 1f/movSpeed;
+		var progress = 0.0f;
 		
-		while (start < 1.0f) {
-			var step = Mathf.SmoothStep(0.0f, 1.0f, start);
-			var newPos = Vector3.Lerp(initialPos, origPos, step);
+		while (progress < 1.0f) {
+			var step = Mathf.SmoothStep(0.0f, 1.0f, progress);
+			var newPos = Vector3.Lerp(initialPos, targetPos, step);
 			
 			objTransform.position = newPos;
 			
-			// Yielding before advancing start makes the first frame sit exactly at the start
+			// Yielding before advancing progress makes the first frame sit exactly at the start
 			// position.
 			yield return null;
-            start += Time.deltaTime * baseStart;
+            progress += Time.deltaTime * rate;
 		}
 		yield break;
 	}
