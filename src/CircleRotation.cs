@@ -16,12 +16,11 @@ public class CircleRotation : MonoBehaviour
 
 	
 	public void Update() {
-		var condition = true;
 		if ( Input.GetKeyDown( KeyCode.Alpha4 ) ) {
-			if(rotate == condition) rotate = false;
+			if(rotate) rotate = false;
 			else rotate = true;
 		}
-		if(rotate == condition) {
+		if(rotate) {
 			// 0.8 units forward and 3 degrees per frame closes a circle in 120 frames, so speed
 			// follows frame rate.
 			transform.Translate(new Vector3(.8f, 0, 0));
