@@ -48,7 +48,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-
 	}
 
 	public class Behaviour : Component
